@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lean.Pool;
 using System.Text;
 
 public class TotalValueArea : MonoBehaviour

@@ -1,0 +1,7 @@
+public enum ButtonStatus
+{
+	Hidden,
+	FadingIn,
+	OnScreen,
+	FadingOut,
+}

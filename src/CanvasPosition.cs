@@ -1,0 +1,7 @@
+public enum CanvasPosition
+{
+	Bottom,
+	Left,
+	Top,
+	Right,
+}

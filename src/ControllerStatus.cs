@@ -1,0 +1,5 @@
+public enum ControllerStatus
+{
+	Off,
+	On,
+}

@@ -1,0 +1,8 @@
+public enum CustomButtonType
+{
+	Custom,
+	Divide,
+	Multiply,
+	Restore,
+	Help,
+}

@@ -1,0 +1,5 @@
+public enum LifeBarType
+{
+	Vertical,
+	Radial,
+}

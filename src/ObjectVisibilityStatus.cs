@@ -1,0 +1,7 @@
+public enum ObjectVisibilityStatus
+{
+	Hidden,
+	TurningOn,
+	Shown,
+	TurningOff,
+}

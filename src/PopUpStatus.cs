@@ -1,0 +1,6 @@
+public enum PopUpStatus
+{
+	Idle,
+	TurningOn,
+	TurningOff,
+}
