@@ -261,7 +261,7 @@ public static class Scenes
 		MakeButton("Toss", overlay.transform, "Toss", coins.DoToss);
 
 		var dice = Throwables<DiceController, Dice>("DiceController", overlay.transform);
-		dice.gameObject.AddComponent<LineRenderer>();
+		dice.gameObject.AddComponent<LineRenderer>().enabled = false;
 		dice.startTorqueLandscape = dice.startTorquePortrait = new Vector3(15, 10, 5);
 		dice.startSpeedLandscape = dice.startSpeedPortrait = new Vector3(20, 10, 0);
 	}

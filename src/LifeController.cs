@@ -146,10 +146,11 @@ public class LifeController : MonoBehaviour
 
 	void Restore()
 	{
+		// No has an action of its own, so that Escape runs it rather than Yes.
 		PopUp.Show((int)playerNumber + 1, "Go back to the starting life of " + appData.startLife + "?", "Restore", "Yes", () =>
 		{
 			UpdateTo(appData.startLife);
-		}, "No");
+		}, "No", () => { });
 	}
 
 	void ShowHelpWindow()
