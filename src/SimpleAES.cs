@@ -28,9 +28,7 @@ public class SimpleAES
 
 	public string Decrypt(byte[] encrypted)
 	{
-		// A copied default starts with a UTF-8 byte order mark.
-		string text = Encoding.UTF8.GetString(encrypted).TrimStart('\uFEFF');
-		byte[] all = Convert.FromBase64String(text);
+		byte[] all = Convert.FromBase64String(Encoding.UTF8.GetString(encrypted));
 
 		using (Aes aes = Aes.Create())
 		{

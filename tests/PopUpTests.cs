@@ -17,7 +17,7 @@ public class PopUpTests
 		Assert.Equal("Question", Game.Text(Window + "/Title"));
 		Assert.Equal("Sure?", Game.Text(Window + "/Description"));
 		Assert.Equal("No", Game.Text(Window + "/Button2/Label"));
-		Assert.Equal(180, Game.Get<RectTransform>("PopUp").rotation.eulerAngles.y + Game.Get<RectTransform>("PopUp").rotation.eulerAngles.z, 1);
+		Assert.Equal(Quaternion.Euler(90, 0, 180), Game.Get<RectTransform>("PopUp").rotation);
 		Assert.Null(GameObject.Find(Window + "/Loading"));
 
 		Game.Click(Window + "/Button2");
