@@ -49,6 +49,15 @@ static class Game
 	}
 
 	/// <summary>
+	/// Brings player one's buttons back.
+	/// </summary>
+	public static void TapLife()
+	{
+		Click("Players/Player1/LifeArea");
+		Wait(0.3f);
+	}
+
+	/// <summary>
 	/// Opens the Custom group of player one's buttons.
 	/// </summary>
 	public static void OpenCustom()

@@ -53,8 +53,7 @@ public class LifeTests
 		Assert.Equal("400", Game.Life(1));
 		Assert.Equal(new Color(1, 0, 0), Game.Get<Text>("Players/Player1/Vrains(Clone)/Life").color);
 
-		Game.Click("Players/Player1/LifeArea");
-		Game.Wait(0.3f);
+		Game.TapLife();
 		Game.Click(Panel + "/Negative/-1000");
 		Game.Click(Panel + "/Apply");
 		Game.Wait(1.5f);
@@ -75,16 +74,14 @@ public class LifeTests
 		Game.Wait(1.5f);
 		Assert.Equal("8000", Game.Life(1));
 
-		Game.Click("Players/Player1/LifeArea");
-		Game.Wait(0.3f);
+		Game.TapLife();
 		Game.Click(Panel + "/Custom/Restore");
 		Game.Wait(0.5f);
 		Game.Click("PopUp/Container/Window/Button1");
 		Game.Wait(1.5f);
 		Assert.Equal("4000", Game.Life(1));
 
-		Game.Click("Players/Player1/LifeArea");
-		Game.Wait(0.3f);
+		Game.TapLife();
 		Game.Click(Panel + "/Custom/Custom");
 		Game.Wait(0.3f);
 		Assert.True(Game.Player(1).isTyping);
@@ -106,8 +103,7 @@ public class LifeTests
 		Game.Click(Panel + "/Negative/-1000");
 		Game.Click(Panel + "/Apply");
 		Game.Wait(1.5f);
-		Game.Click("Players/Player1/LifeArea");
-		Game.Wait(0.3f);
+		Game.TapLife();
 		Game.OpenCustom();
 
 		Game.Click(Panel + "/Custom/Restore");
@@ -129,8 +125,7 @@ public class LifeTests
 		Assert.Equal(0, Game.Get<CanvasGroup>(Panel).alpha);
 		Assert.False(Game.Reaches(Panel + "/Negative/-50"));
 
-		Game.Click("Players/Player1/LifeArea");
-		Game.Wait(0.3f);
+		Game.TapLife();
 		Assert.Equal(1, Game.Get<CanvasGroup>(Panel).alpha);
 		Game.Click("Players/Player1/Side/Lock");
 		Assert.True(AppData.LoadData().lockControllers[0]);
