@@ -78,7 +78,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { return values.TryGetValue(name, out var v) ? (float)v : 0; }
 		public void SetColor(string name, Color value) { values[name] = value; }
-		public Color GetColor(string name) { return values.TryGetValue(name, out var v) ? (Color)v : Color.clear; }
 		public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST"] = value; }
 		public Vector2 GetTextureOffset(string name) { return values.TryGetValue(name + "_ST", out var v) ? (Vector2)v : Vector2.zero; }
 
