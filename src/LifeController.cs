@@ -37,7 +37,6 @@ public class LifeController : MonoBehaviour
 		currentLife = appData.startLife;
 
 		skinController = Instantiate(skins[(int)GetSkin()], transform).GetComponent<SkinController>();
-		skinController.SetLifeValue(currentLife);
 	}
 
 	SkinType GetSkin()

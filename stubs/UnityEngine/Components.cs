@@ -189,13 +189,6 @@ namespace UnityEngine
 
 		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
-		internal override void CopyFrom(Transform other)
-		{
-			base.CopyFrom(other);
-			if (other is RectTransform rectTransform)
-				sizeDelta = rectTransform.sizeDelta;
-		}
-
 		public override string ToString()
 		{
 			float turn = localRotation.eulerAngles.z;

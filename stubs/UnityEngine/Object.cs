@@ -94,8 +94,6 @@ namespace UnityEngine
 
 		public Transform transform { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -333,7 +331,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		internal virtual void CopyFrom(Transform other)
+		internal void CopyFrom(Transform other)
 		{
 			parentTransform = other.parentTransform;
 			if (parentTransform != null)
