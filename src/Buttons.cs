@@ -125,6 +125,7 @@ public class Buttons : MonoBehaviour
 			{
 				EnableUI();
 			}
+			DoFadeIn();
 		}
 		else if (isShowing)
 		{

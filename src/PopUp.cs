@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Modal pop-up with up to two buttons; requests queue until the current one has closed, and Escape
+/// Modal pop-up with up to two buttons; requests queue until the current fade finishes, and Escape
 /// triggers a button.
 /// </summary>
 public class PopUp : Singleton<PopUp>
@@ -162,8 +162,8 @@ public class PopUp : Singleton<PopUp>
     /// </summary>
     public IEnumerator _Show(int number)
 	{
-		// Waits until the last pop-up has faded out, so a new one never replaces it.
-		while (status != PopUpStatus.Idle || currentAlpha > 0)
+		// Waits so a new pop-up never interrupts a running fade.
+		while (status != PopUpStatus.Idle)
 		{
 			yield return null;
 		}
@@ -199,7 +199,7 @@ public class PopUp : Singleton<PopUp>
 
     public IEnumerator _Show(int number, string description, string title, string botao1 = "", System.Action botao1Delegate = null, string botao2 = "", System.Action botao2Delegate = null)
 	{
-		while (status != PopUpStatus.Idle || currentAlpha > 0)
+		while (status != PopUpStatus.Idle)
 		{
 			yield return null;
 		}

@@ -132,6 +132,14 @@ public class LifeTests
 		Game.Wait(6);
 		Assert.Equal(1, Game.Get<CanvasGroup>(Panel).alpha);
 
+		// A lock saved on brings the value buttons up at the next start.
+		Game.Start(Application.persistentDataPath);
+		Game.Click("Menu/Play");
+		Game.Wait(1);
+		Game.Click(Panel + "/Negative/-50");
+		Assert.Equal("-50", Game.Text("Players/Player1/TotalValue/Label"));
+
+		Game.Click(Panel + "/Cancel");
 		Game.Click("Players/Player1/Side/Lock");
 		Game.Wait(4.5f);
 		Assert.Equal(0, Game.Get<CanvasGroup>(Panel).alpha);
