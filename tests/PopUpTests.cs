@@ -27,18 +27,16 @@ public class PopUpTests
 	}
 
 	[Fact]
-	public void ANewPopUpWaitsForTheLastToClose()
+	public void ANewPopUpWaitsUntilTheRunningFadeHasFinished()
 	{
 		Game.Play();
 		PopUp.Show("First", "One", "Ok");
 		PopUp.Show("Second", "Two", "Ok");
-		Game.Wait(0.5f);
+		Game.Wait(1 / 60f);
 		Assert.Equal("First", Game.Text(Window + "/Description"));
 
-		Game.Click(Window + "/Button1");
 		Game.Wait(0.5f);
 		Assert.Equal("Second", Game.Text(Window + "/Description"));
-		Assert.Null(GameObject.Find(Window + "/Button2"));
 	}
 
 	[Fact]
