@@ -31,8 +31,8 @@ public abstract class Option
         // Save on the object path
         persistentPath += ".bytes";
         path += ".xml";
-        // Encrypted saves go to persistentDataPath as .bytes; plain saves and build saves go to
-        // Resources/XML as .xml.
+        // Encrypted saves go to persistentDataPath as .bytes and plain saves as .xml, where Load
+        // reads them; build saves go to Resources/XML as .xml.
         if (!SaveOnBuild)
         {
             if (isEncrypted)
@@ -63,7 +63,7 @@ public abstract class Option
             }
             else
             {
-                using (StreamWriter			writer = new StreamWriter(path, append, encoding))
+                using (StreamWriter			writer = new StreamWriter(Path.Combine(Application.persistentDataPath, OptionType.FullName + ".xml"), append, encoding))
                 {
                     serializer.Serialize(writer, this);
                     writer.Close();

@@ -32,7 +32,7 @@ public class StartAndMenuTests
 	}
 
 	[Fact]
-	public void OptionRoundTripsEncryptedAndGivesNullForMissingOrUnreadable()
+	public void OptionRoundTripsEncryptedAndPlainAndGivesNullForMissingOrUnreadable()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "life-tests", System.Guid.NewGuid().ToString("N"));
 		Assert.Null(AppData.LoadData());
@@ -44,6 +44,12 @@ public class StartAndMenuTests
 		Assert.Equal(1234, loaded.startLife);
 		Assert.Equal(PlayerNumber.Three, loaded.numberOfPlayers);
 		Assert.True(loaded.lockControllers[2]);
+
+		data.Save<AppData>(false, false);
+		Option.Load<AppData>(false, false);
+		data.startLife = 4321;
+		data.Save<AppData>(false, false);
+		Assert.Equal(4321, Option.Load<AppData>(false, false).startLife);
 
 		string file = Path.Combine(Application.persistentDataPath, "AppData.bytes");
 		File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
