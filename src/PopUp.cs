@@ -82,6 +82,10 @@ public class PopUp : Singleton<PopUp>
 			// neither is set.
 			if (IsShowing && Input.GetKeyDown(KeyCode.Escape))
 			{
+				// Closes before running the action, as the buttons do, so the action can open
+				// another pop-up, which queues behind the fade.
+				Close();
+
 				if (action2 != null)
 				{
 					action2();
@@ -90,8 +94,6 @@ public class PopUp : Singleton<PopUp>
 				{
 					action1();
 				}
-
-				Close();
 			}
 		}
 	}

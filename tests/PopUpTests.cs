@@ -55,6 +55,12 @@ public class PopUpTests
 
 		Assert.Equal("ba", ran);
 		Assert.Null(GameObject.Find("PopUp/Container"));
+
+		PopUp.Show("Text", "Title", "A", null, "B", () => PopUp.Show("Next", "Title", "Ok"));
+		Game.Wait(0.5f);
+		Program.Run("key escape");
+		Game.Wait(1);
+		Assert.Equal("Next", Game.Text(Window + "/Description"));
 	}
 
 	[Fact]
