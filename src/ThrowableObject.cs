@@ -109,6 +109,7 @@ public abstract class ThrowableObject : MonoBehaviour {
 
     public void SetScale(Vector3 scale)
     {
+        Initialize();
         transform.localScale = scale;
         // This divides the current mass, so calls compound: mass 2 with scale.x 2 becomes 1, and a
         // second call gives 0.5.
@@ -144,6 +145,7 @@ public abstract class ThrowableObject : MonoBehaviour {
 
     public void SetColor(Color color)
     {
+        Initialize();
         renderer.material.SetColor("_MainColor", color);
     }
 }

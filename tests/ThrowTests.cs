@@ -33,6 +33,12 @@ public class ThrowTests
 		Assert.Equal(ControllerStatus.Off, CoinController.ControllerStatus);
 		Assert.Empty(Game.Roots("Coin(Clone)"));
 		Assert.Null(GameObject.Find("ReStuf/Overlay"));
+
+		var prefab = Game.Get<CoinController>("CoinController").objectPrefab;
+		var fresh = Object.Instantiate(prefab);
+		fresh.SetScale(Vector3.one * 2);
+		Assert.Equal(0.5f, fresh.GetComponent<Rigidbody>().mass);
+		Object.Instantiate(prefab).SetColor(Color.white);
 	}
 
 	[Fact]
