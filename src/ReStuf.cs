@@ -75,7 +75,7 @@ public class ReStuf : MonoBehaviour
         singleOut.color = aux;
 
         // out de multi
-        if (Singleton<AppController>.Instance.appData.numberOfPlayers == 0)
+        if (Singleton<AppController>.Instance.appData.numberOfPlayers == PlayerNumber.One)
         {
             aux = multiOut.color;
             aux.a = 0;
