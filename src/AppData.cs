@@ -101,8 +101,6 @@ public class AppData : Option
 
     public static AppData LoadData ()
     {
-		AppData e = Load<AppData>(false, true);
-
-        return e;
+        return Load<AppData>(false, true);
     }
 }

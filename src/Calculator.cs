@@ -81,8 +81,6 @@ public class Calculator : Singleton<Calculator>
 		canvasGroup.alpha = 1;
 		canvasGroup.blocksRaycasts = true;
 
-		Vector3 backup = Vector3.zero;
-		backup.y = rectTransform.rect.height / 2;
 		Slider.transform.localPosition = hiddenPosition;
 
 		isShowing = true;
@@ -218,7 +216,7 @@ public class Calculator : Singleton<Calculator>
 		{
 			// Backspace on one digit gives "0"; otherwise the last digit is dropped, e.g. "123"
 			// becomes "12".
-			if (targetLife.ToString().Length - 1 <= 0)
+			if (targetLife.Length - 1 <= 0)
 			{
 				targetLife = "0";
 			}
@@ -226,8 +224,7 @@ public class Calculator : Singleton<Calculator>
 			{
 				int value;
 
-				var newLife = targetLife.ToString();
-				newLife = newLife.Remove(newLife.Length - 1);
+				var newLife = targetLife.Remove(targetLife.Length - 1);
 
 				if (int.TryParse(newLife, out value))
 				{
@@ -254,7 +251,7 @@ public class Calculator : Singleton<Calculator>
 				// "5", not "05".
 				if (targetLife != "0")
 				{
-					targetLife = targetLife.ToString() + string.Empty + value.ToString();
+					targetLife = targetLife + value;
 				}
 				else
 				{

@@ -53,9 +53,6 @@ public class ValueButtonsGroup : MonoBehaviour
 		maxSize.x = rectTransform.rect.width;
 		maxSize.y = rectTransform.rect.height;
 
-		Vector2 newSize = rectTransform.sizeDelta;
-		newSize.x = 0f;
-
 		canvasGroup.alpha = 0f;
 		// Only a group set OnScreen fades in at start; the others stay invisible.
 		if (status == ButtonStatus.OnScreen)
