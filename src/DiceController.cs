@@ -11,7 +11,7 @@ public class DiceController : ObjectController
     private Vector2 _currentSwipe;
 
     private bool pressed;
-    private Vector3 v3;
+    private Vector3 aimPoint;
 
     /// <summary>
     /// Separate static cache, as in CoinController, so dice do not share the coin instance.
@@ -98,11 +98,11 @@ public class DiceController : ObjectController
                 _firstPressPos = Input.mousePosition;
 
 
-                v3 = _firstPressPos;
+                aimPoint = _firstPressPos;
                 // Fixed depth of 26 units from the camera places the aim line in the play area.
-                v3.z = 26f;
-                v3 = Camera.main.ScreenToWorldPoint(v3);
-                lineRenderer.SetPosition(0, v3);
+                aimPoint.z = 26f;
+                aimPoint = Camera.main.ScreenToWorldPoint(aimPoint);
+                lineRenderer.SetPosition(0, aimPoint);
             }
 
             pressed = true;
@@ -114,10 +114,10 @@ public class DiceController : ObjectController
             // Second point tracks the pointer each frame so the line follows the drag.
             if (!lineRenderer.enabled) lineRenderer.enabled = true;
 
-            v3 = Input.mousePosition;
-            v3.z = 26f;
-            v3 = Camera.main.ScreenToWorldPoint(v3);
-            lineRenderer.SetPosition(1, v3);
+            aimPoint = Input.mousePosition;
+            aimPoint.z = 26f;
+            aimPoint = Camera.main.ScreenToWorldPoint(aimPoint);
+            lineRenderer.SetPosition(1, aimPoint);
         }
         else
         {

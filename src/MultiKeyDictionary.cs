@@ -23,11 +23,11 @@ public class MultiKeyDictionary<T1, T2, T3> : Dictionary<T1, Dictionary<T2, T3>>
 	/// </summary>
 	public bool ContainsKey (T1 key1, T2 key2)
 	{
-		Dictionary<T2, T3> key = null;
-		TryGetValue(key1, out key);
-		if (key == null)
+		Dictionary<T2, T3> inner = null;
+		TryGetValue(key1, out inner);
+		if (inner == null)
 			return false;
 
-		return key.ContainsKey(key2);
+		return inner.ContainsKey(key2);
 	}
 }

@@ -76,16 +76,16 @@ public abstract class ObjectController : Singleton<ObjectController>
 	{
 		// Enabling always creates the first object, so an active controller has at least one.
 		CreateObject(true);
-		Vector3 sc;
+		Vector3 scale;
 		if (Screen.width > Screen.height)
 		{
-			sc = StartScaleLandscape;
+			scale = StartScaleLandscape;
 			CollidersContainerL.SetActive(true);
 			CollidersContainerP.SetActive(false);
 		}
 		else
 		{
-			sc = StartScalePortrait;
+			scale = StartScalePortrait;
 			CollidersContainerP.SetActive(true);
 			CollidersContainerL.SetActive(false);
 		}
@@ -103,7 +103,7 @@ public abstract class ObjectController : Singleton<ObjectController>
 			// All objects restart at the controller position with the scale for the current
 			// orientation.
 			obj.SetPosition(transform.position);
-			obj.SetScale(sc);
+			obj.SetScale(scale);
 			obj.Show();
 		}
 
@@ -148,32 +148,32 @@ public abstract class ObjectController : Singleton<ObjectController>
 
 	protected ThrowableObject CreateObject(bool temporary)
 	{
-		Vector3 sca;
-		Vector3 tor;
-		Vector3 spe;
+		Vector3 scale;
+		Vector3 torque;
+		Vector3 speed;
 
 		if (Screen.width > Screen.height)
 		{
-			sca = StartScaleLandscape;
-			tor = startTorqueLandscape;
-			spe = startSpeedLandscape;
+			scale = StartScaleLandscape;
+			torque = startTorqueLandscape;
+			speed = startSpeedLandscape;
 			CollidersContainerL.SetActive(true);
 			CollidersContainerP.SetActive(false);
 		}
 		else
 		{
-			sca = StartScalePortrait;
-			tor = startTorquePortrait;
-			spe = startSpeedPortrait;
+			scale = StartScalePortrait;
+			torque = startTorquePortrait;
+			speed = startSpeedPortrait;
 			CollidersContainerP.SetActive(true);
 			CollidersContainerL.SetActive(false);
 		}
 
         instanceAux = Instantiate(objectPrefab.gameObject, transform.position, Quaternion.identity).GetComponent<ThrowableObject>();
         instanceAux.SetPosition(transform.position);
-		instanceAux.SetTorqueForce(tor);
-		instanceAux.SetStartSpeed(spe);
-		instanceAux.SetScale(sca);
+		instanceAux.SetTorqueForce(torque);
+		instanceAux.SetStartSpeed(speed);
+		instanceAux.SetScale(scale);
 		// colors must have at least maxNumberOfObjects entries, since the index equals the current
 		// count.
 		instanceAux.SetColor(colors[objList.Count]);
