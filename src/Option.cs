@@ -141,8 +141,8 @@ public abstract class Option
                 // writing file from Resources to the persistentDataPath (Platforms)
                 using (FileStream file = File.Create(path))
                 {
-                    // Writes the asset text with a UTF-8 byte order mark, so a copied encrypted
-                    // default holds text, not raw bytes.
+                    // Writes the asset text as UTF-8 with no byte order mark (GetBytes adds none),
+                    // so a copied encrypted default holds the same text the build holds.
                     Byte[] info = new UTF8Encoding(true).GetBytes(asset.text);
                     file.Write(info, 0, info.Length);
                 }
